@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class RandomSounds : MonoBehaviour {
+
+	public GameObject[] ObjectsToSpawn;
+	public int PercentageOfSpawnSound = 50;
+	public float delay = 10f;
+	// Use this for initialization
+	void Start () {
+		// First attempt comes after delay seconds, then one each delay seconds.
+		InvokeRepeating("SpawnObject", delay, delay);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	
+	void SpawnObject()
+	{
+		Debug.Log("Tentative de spawn object");
+		// Range is already an int, so rounding changes nothing; at 50, 51 of 101 rolls succeed.
+		if (PercentageOfSpawnSound >= Mathf.RoundToInt (Random.Range(0, 101)))
+		{
+			Debug.Log("Tentative réussie !");
+			GameObject SpawnThat = ObjectsToSpawn[Random.Range(0,ObjectsToSpawn.Length)].gameObject;
+			GameObject Temp = Instantiate(SpawnThat, transform.position, Quaternion.identity) as GameObject;
+			// Each spawned sound object is removed after 50 seconds so they do not pile up.
+			Destroy(Temp,50.0f);
+		}
+	}
+}
