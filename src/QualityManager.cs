@@ -23,8 +23,8 @@ public class QualityManager : MonoBehaviour {
 	
 	void Start () {
 	
-		// Lookups run only once, in Start; if this object is created outside scene 1 the fields
-		// stay null and Update would fail on entering scene 1.
+		// Update runs these lookups again while the camera is missing, so a manager kept from another
+		// scene, or from an earlier game, finds the objects of the scene 1 it is in.
 		if(Application.loadedLevel == 1)
 		{
 			mainCam = GameObject.Find("Player(Clone)").transform.Find("Camera").gameObject;
@@ -75,6 +75,7 @@ public class QualityManager : MonoBehaviour {
 	void Update () {
 		if(Application.loadedLevel == 1)
 		{	
+		if(mainCam == null) Start();
 		// Applied every frame, so a level change made elsewhere is picked up on the next frame;
 		// levels above 5 change nothing.
 		switch(QualitySettings.GetQualityLevel())

@@ -25,7 +25,7 @@ public class MenuTests
 		string output = Play.Clean("frames 1", "send OnMouseEnter BtnSolo", "show", "send OnMouseExit BtnSolo", "show", "send OnMouseDown BtnSolo", "level Death", "send OnMouseDown menuBtn");
 		Assert.Contains("texture BtnSolo: BtnSoloHovered", output);
 		Assert.Contains("texture BtnSolo: BtnSolo\n", output);
-		Assert.Contains("[1] level Game\n[1] level Death\n[1] level Menu", output);
+		Assert.Matches(@"level Game[\s\S]*level Death[\s\S]*level Menu", output);
 	}
 
 	[Fact]

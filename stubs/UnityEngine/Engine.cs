@@ -88,13 +88,13 @@ namespace UnityEngine
 			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.woke && b.enabled).ToList();
 		}
 
-		/// <summary>One frame: network, Start, Update, triggers, timers and coroutines, OnGUI, destroys.</summary>
+		/// <summary>One frame: network, Start, triggers, Update, timers and coroutines, OnGUI, destroys.</summary>
 		public static void Frame()
 		{
 			Network.Receive();
 			foreach (MonoBehaviour b in Running()) if (!b.destroyed && !b.started && b.enabled) { b.started = true; Call(b, "Start"); }
-			foreach (MonoBehaviour b in Running()) if (!b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			Physics.Step();
+			foreach (MonoBehaviour b in Running()) if (!b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			foreach (Timer t in timers.ToList()) if (t.at <= Time.time + 0.0001f) Fire(t);
 			GUI.drawn.Clear();
 			foreach (MonoBehaviour b in Running()) if (!b.destroyed && b.started) Call(b, "OnGUI");
@@ -106,7 +106,7 @@ namespace UnityEngine
 
 		static void Fire(Timer t)
 		{
-			if (t.kill != null)
+			if (!ReferenceEquals(t.kill, null))
 			{
 				timers.Remove(t);
 				Kill(t.kill);

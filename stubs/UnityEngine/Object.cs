@@ -21,6 +21,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object o, float delay = 0)
 		{
+			if (ReferenceEquals(o, null)) return;
 			Engine.timers.Add(new Engine.Timer { at = Time.time + delay, kill = o });
 		}
 

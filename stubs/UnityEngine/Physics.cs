@@ -37,7 +37,7 @@ namespace UnityEngine
 				if (Min(to).x < max.x && Max(to).x > min.x && Min(to).z < max.z && Max(to).z > min.z
 					&& bottom >= max.y - 0.01f && target < max.y) target = max.y;
 			}
-			to.y += target - Min(to).y;
+			to.y = target + Extent.y / 2 - center.y;
 			transform.position = to;
 		}
 	}
