@@ -110,8 +110,8 @@ public class Death : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Hides the local body and wrench, and turns off input, sound and sync scripts so the dead
-	/// player cannot act.
+	/// Hides the local body and wrench, and turns off input and sound scripts so the dead player
+	/// cannot act; PlayerSync stays on to send the dead state to the others.
 	/// </summary>
 	private void SetInactivePlayer()
 	{
@@ -132,7 +132,6 @@ public class Death : MonoBehaviour
 		GetComponent<FirstPerson>().enabled = false;
 		GetComponent<ScaryLookingSounds>().enabled = false;
 		GetComponent<Flashlight>().enabled = false;
-		GetComponent<PlayerSync>().enabled = false;
 		GetComponent<ScriptCollecter>().enabled = false;
 		GetComponent<LadderManager>().enabled = false;
 		GetComponent<BatteryManager>().enabled = false;

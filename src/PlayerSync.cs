@@ -51,11 +51,12 @@ public class PlayerSync : MonoBehaviour {
 	}
 
 	void OnSerializeNetworkView(BitStream stream, NetworkMessageInfo info){
+		// The writer's Dead flag goes first, so the reader reads the layout that was written.
+		bool dead = GetComponent<Death>().Dead;
+		stream.Serialize(ref dead);
 		//Si je suis le créateur : SEND
 		if (stream.isWriting){
-			// Writer and reader choose the field layout from their own Dead flags; those must
-			// match or the read values get mixed up.
-			if (!GetComponent<Death>().Dead){
+			if (!dead){
 				stream.Serialize(ref position);
 				stream.Serialize(ref rotation);
 				stream.Serialize (ref flashEnabled);
@@ -68,7 +69,7 @@ public class PlayerSync : MonoBehaviour {
 		}
 		//Si je suis un autre joueur : RECEIVE
 		else {
-			if(!GetComponent<Death>().Dead){
+			if(!dead){
 				Vector3 receivedPosition = Vector3.zero;
 				Quaternion receivedRotation = Quaternion.identity;
 				bool receivedFlashEnabled = false;

@@ -8,9 +8,9 @@ public class GameTests
 	const string Left = "axis -112.5 Mouse X\nframes 1\naxis 0 Mouse X\nframes 1";
 	const string Around = "axis 225 Mouse X\nframes 1\naxis 0 Mouse X\nframes 1";
 
-	static string Game(params string[] commands)
+	static string Game(params object[] commands)
 	{
-		return Play.Clean(new[] { "frames 1", "level Game", "frames 2" }.Concat(commands).ToArray());
+		return Play.Clean(new object[] { "frames 1", "level Game", "frames 2" }.Concat(commands).ToArray());
 	}
 
 	static string Position(string output, string name, int index = 0)
@@ -131,7 +131,7 @@ public class GameTests
 	[Fact]
 	public void G13_CreatureAppearsByTierStaysIfSeenAndGoesBack()
 	{
-		string output = Game("frames 1000", "inspect SlenderPerso(Clone)", "frames 850", "inspect SlenderPerso(Clone)", Right, "frames 1900", "inspect SlenderPerso(Clone)");
+		string output = Game("frames 1000", "inspect SlenderPerso(Clone)", "frames 850", "inspect SlenderPerso(Clone)", Right, "frames 1000", "inspect SlenderPerso(Clone)");
 		Assert.Equal(new[] { "(0.0, 0.0, 40.0)", "(0.0, 0.0, 40.0)", "(0.0, 0.0, -18.0)" }, Regex.Matches(output, @"SlenderPerso\(Clone\) active position (\(.*?\))").Select(m => m.Groups[1].Value));
 		Assert.Contains("rotation=(0.0, 180.0, 0.0)", output);
 		output = Game("tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", Right, "frames 1000", "inspect SlenderPerso(Clone)");

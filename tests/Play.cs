@@ -1,22 +1,49 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Runs the example on a script of commands and gives back what it printed.</summary>
+/// <summary>Runs the example on a script of commands and gives back what it printed. A step is a
+/// command, or a function that makes commands from what was printed so far.</summary>
 static class Play
 {
-	public static string Run(params string[] commands)
+	class Script : TextReader
+	{
+		Queue<object> steps;
+		Queue<string> lines = new Queue<string>();
+		StringWriter output;
+
+		public Script(object[] steps, StringWriter output)
+		{
+			this.steps = new Queue<object>(steps);
+			this.output = output;
+		}
+
+		public override string ReadLine()
+		{
+			while (lines.Count == 0 && steps.Count > 0)
+			{
+				object step = steps.Dequeue();
+				string text = step as string ?? ((Func<string, string>)step)(output.ToString());
+				foreach (string line in text.Split('\n')) lines.Enqueue(line);
+			}
+			return lines.Count > 0 ? lines.Dequeue() : null;
+		}
+	}
+
+	public static string Run(params object[] steps)
 	{
 		var output = new StringWriter();
-		Program.Run(new StringReader(string.Join("\n", commands)), output);
+		Program.Run(new Script(steps, output), output);
 		return output.ToString();
 	}
 
 	/// <summary>What the example printed, checked for exceptions on the way.</summary>
-	public static string Clean(params string[] commands)
+	public static string Clean(params object[] steps)
 	{
-		string output = Run(commands);
+		string output = Run(steps);
 		Assert.DoesNotContain("Exception", output);
 		return output;
 	}

@@ -65,7 +65,8 @@ namespace UnityEngine
 		{
 			this.name = name;
 			Engine.objects.Add(this);
-			transform = AddComponent<Transform>();
+			transform = new Transform { gameObject = this };
+			components.Add(transform);
 		}
 
 		public GameObject gameObject { get { return this; } }
