@@ -12,6 +12,7 @@ public static partial class Levels
 		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Menu", Menu));
 		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Game", Game));
 		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Death", Death));
+		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Inventory", Inventory));
 	}
 
 	static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
