@@ -46,6 +46,12 @@ public class GameTests
 	}
 
 	[Fact]
+	public void G3_MinutesAndTheWrappedSecondsAfterAMinute()
+	{
+		Assert.Matches(@"text LabelDeath: You survived 1m[5-9]s", Game("frames 3200", "axis 1 Vertical", "frames 250", "show"));
+	}
+
+	[Fact]
 	public void G4_WalkRunBackAndSprintFatigue()
 	{
 		string output = Game("axis 1 Vertical", "frames 50", "inspect Player(Clone)", "down LeftShift", "frames 50", "inspect Player(Clone)",

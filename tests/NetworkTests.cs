@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -15,30 +16,37 @@ public class NetworkTests
 	{
 		return output =>
 		{
-			Match m = Regex.Matches(output, @"\[" + peer + @"\] Player\(Clone\) active position \((\S+), \S+, (\S+)\)[^\n]*\n[^\n]*rotation=\(\S+, (\S+),").Last();
-			float px = Number(m.Groups[1].Value), pz = Number(m.Groups[2].Value), yaw = Number(m.Groups[3].Value);
-			double turn = ((Math.Atan2(x - px, z - pz) * 180 / Math.PI - yaw) % 360 + 540) % 360 - 180;
-			double distance = Math.Sqrt((x - px) * (x - px) + (z - pz) * (z - pz)) - stop;
-			return "axis " + (turn / 0.8).ToString(CultureInfo.InvariantCulture) + " Mouse X\nframes 1\naxis 0 Mouse X\nframes 1\naxis 1 Vertical\nframes " + (int)(distance / 0.2263) + "\naxis 0 Vertical\nframes 1";
+			float[] at = Stance(output, peer);
+			double distance = Math.Sqrt((x - at[0]) * (x - at[0]) + (z - at[1]) * (z - at[1])) - stop;
+			return Turn(at, x, z) + "axis 1 Vertical\nframes " + Math.Max(0, (int)(distance / 0.2263)) + "\naxis 0 Vertical\nframes 1";
 		};
 	}
 
-	/// <summary>Takes the pages left in the row, nearest first, turning toward each from where the peer stands.</summary>
-	static Func<string, string> Pages(int peer)
+	/// <summary>Takes pages of the row, nearest first (so no page stands before the one aimed at), turning toward each from where the peer stands.</summary>
+	static Func<string, string> Pages(int peer, int skip, int take)
 	{
 		return output =>
 		{
-			Match m = Regex.Matches(output, @"\[" + peer + @"\] Player\(Clone\) active position \((\S+), \S+, (\S+)\)[^\n]*\n[^\n]*rotation=\(\S+, (\S+),").Last();
-			float px = Number(m.Groups[1].Value), pz = Number(m.Groups[2].Value), yaw = Number(m.Groups[3].Value);
-			string commands = "";
-			foreach (float z in Enumerable.Range(2, 7).Select(page => 2.5f + 0.5f * page).OrderBy(z => Math.Abs(z - pz)))
-			{
-				double want = Math.Atan2(-px, z - pz) * 180 / Math.PI;
-				commands += "axis " + ((((want - yaw) % 360 + 540) % 360 - 180) / 0.8).ToString(CultureInfo.InvariantCulture) + " Mouse X\nframes 1\naxis 0 Mouse X\nframes 1\ntap Mouse0\n";
-				yaw = (float)want;
-			}
-			return commands + "frames 1";
+			float[] at = Stance(output, peer);
+			IEnumerable<float> row = Enumerable.Range(1, 8).Select(page => 2.5f + 0.5f * page).OrderBy(z => Math.Abs(z - at[1]));
+			return string.Concat(row.Skip(skip).Take(take).Select(z => Turn(at, 0, z) + "tap Mouse0\n")) + "frames 1";
 		};
+	}
+
+	/// <summary>Where the peer's player stood at its last inspect: x, z and yaw.</summary>
+	static float[] Stance(string output, int peer)
+	{
+		Match m = Regex.Matches(output, @"\[" + peer + @"\] Player\(Clone\) active position \((\S+), \S+, (\S+)\)[^\n]*\n[^\n]*rotation=\(\S+, (\S+),").Last();
+		return new[] { Number(m.Groups[1].Value), Number(m.Groups[2].Value), Number(m.Groups[3].Value) };
+	}
+
+	/// <summary>The commands that turn a player standing at (x, z, yaw) toward a point; its yaw becomes the new one.</summary>
+	static string Turn(float[] at, float x, float z)
+	{
+		double want = Math.Atan2(x - at[0], z - at[1]) * 180 / Math.PI;
+		double turn = ((want - at[2]) % 360 + 540) % 360 - 180;
+		at[2] = (float)want;
+		return "axis " + (turn / 0.8).ToString(CultureInfo.InvariantCulture) + " Mouse X\nframes 1\naxis 0 Mouse X\nframes 1\n";
 	}
 
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
@@ -114,8 +122,8 @@ public class NetworkTests
 		string[] buildings = { "Church", "Factory", "OldHouse", "Station", "Workshop" };
 		string look = string.Join("\n", buildings.Select(b => "inspect " + b + "(Clone)"));
 		string output = Play.Clean(Together, "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", look, "peer 2", look,
-			"inspect Player(Clone)", Walk(2, 0, 3, 2.7f), "tap Mouse0", "frames 2", "peer 1", "show", "frames 1000",
-			"inspect SlenderPerso(Clone)", "peer 2", "inspect SlenderPerso(Clone)", "inspect Player(Clone)", Pages(2),
+			"inspect Player(Clone)", Walk(2, 0, 3, 2.7f), "inspect Player(Clone)", Pages(2, 0, 1), "frames 1", "peer 1", "show", "frames 1000",
+			"inspect SlenderPerso(Clone)", "peer 2", "inspect SlenderPerso(Clone)", "inspect Player(Clone)", Pages(2, 1, 7),
 			"inspect Player(Clone)", Walk(2, 3, 0, 1.5f), "tap Mouse0", "tap G", "frames 250", "peer 1", "inspect Battery1", "inspect BatteryPickup(Clone)");
 		foreach (string b in buildings) Assert.Equal(Position(output, 1, b + "(Clone)"), Position(output, 2, b + "(Clone)"));
 		Assert.Contains("[1] no active object Battery1", output);
