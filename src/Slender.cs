@@ -66,7 +66,8 @@ public class Slender : MonoBehaviour {
 				Network.peerType == NetworkPeerType.Server)
 		{
 			Debug.Log("Client");
-			///client don't need to init anything, they just need to follow the server
+			///client only follows the server, but CorrigeSlenderFalls indexes its own spawners
+			spawners = GameObject.FindGameObjectsWithTag("SlenderSpawnerEasy");
 		}
 		else	//init for solo
 		{

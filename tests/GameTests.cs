@@ -194,7 +194,7 @@ public class GameTests
 	[Fact]
 	public void M9_QualityPresetAppliesInTheGameLevelEachTime()
 	{
-		string output = Play.Clean("send OnClick Quality/Fastest", "level Game", "frames 2", "inspect Player(Clone)/Camera", "inspect Terrain", "inspect Sun",
+		string output = Play.Clean("frames 1", "send OnClick Quality/Fastest", "level Game", "frames 2", "inspect Player(Clone)/Camera", "inspect Terrain", "inspect Sun",
 			"level Menu", "send OnClick Quality/Fantastic", "level Game", "frames 2", "inspect Player(Clone)/Camera");
 		Assert.Contains("AmbientObscurance disabled", output);
 		Assert.Contains("Vignetting disabled", output);

@@ -138,6 +138,14 @@ public class NetworkTests
 		Assert.Matches(@"\[2\] stop Ambiance[\s\S]*\[2\] play EndMusic", output);
 	}
 
+	[Fact]
+	public void N2_CreatureFallsAreCorrectedOnEveryPeer()
+	{
+		string output = Play.Clean(Together, "inspect Player(Clone)", Walk(1, 0, 3, 2.7f), "inspect Player(Clone)", Pages(1, 0, 6), "show", "axis 112.5 Mouse X", "frames 1", "axis 0 Mouse X", "frames 4000");
+		Assert.Contains("[1] text nbPage: Pages : 6/8", output);
+		Assert.True(Regex.Matches(output, @"\[2\] Slenderman spawn tenté").Count >= 4);
+	}
+
 	static string Position(string output, int peer, string name)
 	{
 		return Regex.Match(output, @"\[" + peer + @"\] " + Regex.Escape(name) + @" active position (\(.*?\))").Groups[1].Value;

@@ -59,7 +59,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool playOnAwake = true, loop = true;
+		public bool playOnAwake = true;
 		public bool isPlaying;
 		float level = 1;
 

@@ -10,9 +10,9 @@ using System.Net;
 namespace UnityEngine
 {
 	public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
-	public enum RPCMode { Server, Others, All }
+	public enum RPCMode { Others, All }
 	public enum NetworkConnectionError { NoError, ConnectionFailed, TooManyConnectedPlayers, CreateSocketOrThreadFailure }
-	public enum NetworkDisconnection { LostConnection, Disconnected }
+	public enum NetworkDisconnection { Disconnected }
 
 	[AttributeUsage(AttributeTargets.Method)]
 	public class RPC : Attribute { }

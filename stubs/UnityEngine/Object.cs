@@ -165,8 +165,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public void Invoke(string method, float delay) { InvokeRepeating(method, delay, -1); }
-
 		public void InvokeRepeating(string method, float delay, float rate)
 		{
 			Engine.timers.Add(new Engine.Timer { at = Time.time + delay, every = rate, owner = this, method = method });

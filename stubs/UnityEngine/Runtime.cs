@@ -45,7 +45,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Space, A, D, F, G, R, S, W, LeftShift, Mouse0, Mouse1 }
+	public enum KeyCode { None, Escape, A, D, F, G, R, S, W, LeftShift, Mouse0 }
 
 	/// <summary>Keys, mouse buttons and axes as the example sets them.</summary>
 	public static class Input
