@@ -2,6 +2,7 @@
 // the components they get, blank named placeholders for clips and textures, and the widgets wired to
 // the scripts' public methods as the scenes wire them.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Levels
@@ -9,10 +10,10 @@ public static partial class Levels
 	public static void Register()
 	{
 		Engine.levels.Clear();
-		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Menu", Menu));
-		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Game", Game));
-		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Death", Death));
-		Engine.levels.Add(new System.Collections.Generic.KeyValuePair<string, Action>("Inventory", Inventory));
+		Engine.levels.Add(new KeyValuePair<string, Action>("Menu", Menu));
+		Engine.levels.Add(new KeyValuePair<string, Action>("Game", Game));
+		Engine.levels.Add(new KeyValuePair<string, Action>("Death", Death));
+		Engine.levels.Add(new KeyValuePair<string, Action>("Inventory", Inventory));
 	}
 
 	static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)

@@ -29,10 +29,11 @@ public class GameTests
 	[Fact]
 	public void G2_EachBuildingAtOneOfItsSpawnPoints()
 	{
-		foreach (string building in new[] { "Church", "Factory", "OldHouse", "Station", "Workshop" })
+		string[] buildings = { "Church", "Factory", "OldHouse", "Station", "Workshop" };
+		string output = Game(buildings.SelectMany(b => new object[] { "inspect " + b + "(Clone)", "inspect Spawn" + b + "01", "inspect Spawn" + b + "02", "inspect Spawn" + b + "03" }).ToArray());
+		foreach (string building in buildings)
 		{
-			string output = Game("inspect " + building + "(Clone)", "inspect Spawn" + building + "01", "inspect Spawn" + building + "02", "inspect Spawn" + building + "03");
-			string[] spots = Regex.Matches(output, @"Spawn\w+ active position (\(.*?\))").Select(m => m.Groups[1].Value).ToArray();
+			string[] spots = Regex.Matches(output, "Spawn" + building + @"0\d active position (\(.*?\))").Select(m => m.Groups[1].Value).ToArray();
 			Assert.Contains(Position(output, building + "(Clone)"), spots);
 		}
 	}
