@@ -122,7 +122,7 @@ public class NetworkTests
 		string[] buildings = { "Church", "Factory", "OldHouse", "Station", "Workshop" };
 		string look = string.Join("\n", buildings.Select(b => "inspect " + b + "(Clone)"));
 		string output = Play.Clean(Together, "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", look, "peer 2", look,
-			"inspect Player(Clone)", Walk(2, 0, 3, 2.7f), "inspect Player(Clone)", Pages(2, 0, 1), "frames 1", "peer 1", "show", "frames 1000",
+			"inspect Player(Clone)", Walk(2, 2, 0, 0), "inspect Player(Clone)", Walk(2, 0, 3, 2.7f), "inspect Player(Clone)", Pages(2, 0, 1), "frames 1", "peer 1", "show", "frames 1000",
 			"inspect SlenderPerso(Clone)", "peer 2", "inspect SlenderPerso(Clone)", "inspect Player(Clone)", Pages(2, 1, 7),
 			"inspect Player(Clone)", Walk(2, 3, 0, 1.5f), "tap Mouse0", "tap G", "frames 250", "peer 1", "inspect Battery1", "inspect BatteryPickup(Clone)");
 		foreach (string b in buildings) Assert.Equal(Position(output, 1, b + "(Clone)"), Position(output, 2, b + "(Clone)"));
@@ -141,7 +141,7 @@ public class NetworkTests
 	[Fact]
 	public void N2_CreatureFallsAreCorrectedOnEveryPeer()
 	{
-		string output = Play.Clean(Together, "inspect Player(Clone)", Walk(1, 0, 3, 2.7f), "inspect Player(Clone)", Pages(1, 0, 6), "show", "axis 112.5 Mouse X", "frames 1", "axis 0 Mouse X", "frames 4000");
+		string output = Play.Clean(Together, "peer 2", "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", "peer 1", "inspect Player(Clone)", Walk(1, 2, 0, 0), "inspect Player(Clone)", Walk(1, 0, 3, 2.7f), "inspect Player(Clone)", Pages(1, 0, 6), "show", "axis 112.5 Mouse X", "frames 1", "axis 0 Mouse X", "frames 4000");
 		Assert.Contains("[1] text nbPage: Pages : 6/8", output);
 		Assert.True(Regex.Matches(output, @"\[2\] Slenderman spawn tenté").Count >= 4);
 	}
