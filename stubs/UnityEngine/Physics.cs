@@ -46,7 +46,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -90,7 +89,7 @@ namespace UnityEngine
 					far = System.Math.Min(far, System.Math.Max(t1, t2));
 				}
 				if (near <= far && near >= 0 && near <= distance && near < hit.distance)
-					hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+					hit = new RaycastHit { collider = c, distance = near };
 			}
 			return hit.collider != null;
 		}
