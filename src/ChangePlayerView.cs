@@ -14,9 +14,11 @@ public class ChangePlayerView : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		players = GameObject.FindGameObjectsWithTag("Player");
-		if (players.Length > 0)
+		// This peer's own dead player keeps its tag for Death's count, so the first other player
+		// is viewed.
+		currentPlayer = System.Array.FindIndex(players, p => p.name != "Player(Clone)");
+		if (currentPlayer >= 0)
 		{
-			// currentPlayer is never changed here, so the first player found is always viewed.
 			players[currentPlayer].transform.Find("Camera").GetComponent<Camera>().enabled = true;
 		}else{
 			// With no living players left, scene 2 is loaded.

@@ -45,12 +45,8 @@ public class Flashlight : MonoBehaviour {
 			// Intensity falls by DecreaseIntensity/2 per second; with 4 it drops 2 units a second.
 			flashlight.light.intensity -= Time.deltaTime * DecreaseIntensity / 2;
 		}
-		if (flashlight.light.intensity <= 0)
-		{
-			// The flare is only turned off here, never back on, so a recharge elsewhere leaves it
-			// off.
-			transform.Find("lightPlayer").GetComponent<LensFlare>().enabled = false;
-		}
+		// The flare shows only while the light has charge, so a recharge elsewhere turns it back on.
+		transform.Find("lightPlayer").GetComponent<LensFlare>().enabled = flashlight.light.intensity > 0;
 
 			//Affiche la batterie
 		PercentageBattery = (int)(flashlight.light.intensity / initialIntensity * 100);

@@ -54,10 +54,11 @@ AudioComponents = GetComponents<AudioSource>();
 		void 	OnTriggerEnter (Collider other)
 	{
 		Debug.Log(other.transform.name);
-		// Touching the stalker's trigger kills the player before any floor handling.
+		// Touching the stalker's trigger kills the player these feet belong to before any floor
+		// handling.
 		if(other.transform.name == "SlenderPerso(Clone)")
 		{
-			GameObject.Find("Player(Clone)").GetComponent<Death>().Dead = true;
+			transform.parent.GetComponent<Death>().Dead = true;
 		}
 		if(other.transform.tag == "FloorStone")
 		{

@@ -67,9 +67,8 @@ public class MenuFunctions : MonoBehaviour {
 
 		if(Application.loadedLevel == 0){
 			foreach(UILabel label in playerConnectedLabel){
-				// The count is the remote connections plus this peer, e.g. 2 connections show
-				// "Players : 3/4".
-				label.text = "Players : " + (Network.connections.Length+1) + "/" + maxPlayers;
+				// The count is the host's, e.g. two clients show "Players : 3/4" on every peer.
+				label.text = "Players : " + currentPlayers + "/" + maxPlayers;
 			}
 		}
 	}
@@ -197,6 +196,8 @@ public class MenuFunctions : MonoBehaviour {
 
 	void OnDisconnectedFromServer(NetworkDisconnection info)
 	{
+		// The error label and the lobby menus only exist in scene 0, as in Start.
+		if(Application.loadedLevel != 0) return;
 		Functions.ShowErrorMessage("You have been disconnected", 3, 1);
 		
 		ClientWaitingMenu.PlayForward();
@@ -255,6 +256,7 @@ public class MenuFunctions : MonoBehaviour {
 	void OnServerInitialized()
 	{
 		Debug.Log("Serveur créée");
+		currentPlayers = 1;
 	}
 
 	void OnPlayerConnected(NetworkPlayer player) {

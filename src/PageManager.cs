@@ -35,7 +35,7 @@ public class PageManager : MonoBehaviour {
 					// Online, only the server triggers the end sound for everyone; the server's
 					// own RPC uses a 1 to 4 second delay.
 					networkView.RPC("ScaryEndSound", RPCMode.All);
-				}else{
+				}else if (Network.peerType == NetworkPeerType.Disconnected){
 					// Random.Range with floats is then truncated, so the delay is 1 to 7 seconds.
 					StartCoroutine("PlaySound", (int)Random.Range(1f, 8f));
 				}

@@ -79,8 +79,7 @@ public class Pause : MonoBehaviour {
 	public void QuitLevel()
 	{
 		isOnPause = false;
-		// Offline this loads scene 0 directly; online it removes the networked player, then
-		// disconnects.
+		// Both load scene 0; online the networked player is removed and the peer disconnects first.
 		if (Network.peerType == NetworkPeerType.Disconnected)
 		{
 			Application.LoadLevel(0);
@@ -88,6 +87,7 @@ public class Pause : MonoBehaviour {
 		{
 			Network.Destroy(GameObject.Find ("Player(Clone)").gameObject);
 			Network.Disconnect();
+			Application.LoadLevel(0);
 		}
 	}
 }

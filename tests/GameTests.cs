@@ -94,11 +94,13 @@ public class GameTests
 	[Fact]
 	public void G8_FlashlightTogglesDrainsAndShowsTheBattery()
 	{
-		string output = Game("frames 50", "inspect Player(Clone)/lightPlayer", "frames 300", "show", "tap F", "frames 100", "inspect Player(Clone)/lightPlayer");
+		string output = Game("frames 50", "inspect Player(Clone)/lightPlayer", "frames 300", "show", "tap F", "frames 100", "inspect Player(Clone)/lightPlayer",
+			"tap F", Right, "tap Mouse0", "frames 1100", "inspect Player(Clone)/lightPlayer", "tap R", "frames 1", "inspect Player(Clone)/lightPlayer");
 		Assert.Contains("intensity=2.696", output);
 		Assert.Contains("texture Battery: Battery3Quarter", output);
 		Assert.Contains("play FlashlightClick", output);
 		Assert.Contains("Light disabled: intensity=2.09", output);
+		Assert.Equal(new[] { "enabled", "enabled", "disabled", "enabled" }, Regex.Matches(output, @"LensFlare (\w+)").Select(m => m.Groups[1].Value));
 	}
 
 	[Fact]

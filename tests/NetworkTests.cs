@@ -86,15 +86,20 @@ public class NetworkTests
 		string output = Play.Clean("send OnClick Multiplayer/ButtonHost", "frames 1", "peer 2", "input nowhere IPAdressField", "send OnClick ClientMenu/ButtonConnect",
 			"show", "frames 300", "input 10.0.0.99 IPAdressField", "send OnClick ClientMenu/ButtonConnect", "frames 2", "show", "frames 300",
 			"input 127.0.0.1 IPAdressField", "send OnClick ClientMenu/ButtonConnect", "frames 3", "show", "peer 1", "show",
-			"peer 2", "send OnClick ClientWaitingMenu/LabelBack", "frames 2", "peer 1", "show",
-			"peer 2", "send OnClick ClientMenu/ButtonConnect", "frames 3", "peer 1", "send OnClick MultiplayerHost/LabelBack", "frames 2", "peer 2", "show");
+			"peer 3", "frames 1", "input 127.0.0.1 IPAdressField", "send OnClick ClientMenu/ButtonConnect", "frames 3", "show",
+			"peer 2", "send OnClick ClientWaitingMenu/LabelBack", "frames 2", "peer 1", "show", "peer 3", "show",
+			"peer 2", "send OnClick ClientMenu/ButtonConnect", "frames 3", "peer 1", "send OnClick MultiplayerHost/LabelBack", "frames 2", "peer 2", "show",
+			"peer 1", "send OnClick Multiplayer/ButtonHost", "frames 2", "show");
 		Assert.Contains("[2] text ErrorMessage: Type a correct IP !", output);
 		Assert.Contains("[2] text ErrorMessage: The connection couldn't be established.", output);
 		Assert.Contains("[2] text ErrorMessage: Successfully connected !", output);
 		Assert.Contains("[2] text LabelPlayers: Players : 2/4", output);
 		Assert.Contains("[1] text LabelPlayers: Players : 2/4", output);
-		Assert.Contains("[1] text LabelPlayers: Players : 1/4", output);
+		Assert.Contains("[3] text LabelPlayers: Players : 3/4", output);
+		Assert.Contains("[3] text LabelPlayers: Players : 2/4", output);
+		Assert.Contains("[1] text LabelPlayers: Players : 2/4", output.Substring(output.IndexOf("[3] text LabelPlayers: Players : 3/4")));
 		Assert.Contains("[2] text ErrorMessage: You have been disconnected", output);
+		Assert.EndsWith("Players : 1/4", Regex.Matches(output, @"\[1\] text LabelPlayers: .*").Last().Value);
 		output = Play.Clean("send OnClick Multiplayer/ButtonHost", "frames 1", "peer 2", "frames 1", "input 127.0.0.1 IPAdressField", "send OnClick ClientMenu/ButtonConnect", "frames 3",
 			"peer 1", "send OnClick MultiplayerHost/LabelLaunch", "frames 60");
 		Assert.Contains("[1] level Game", output);
@@ -104,16 +109,15 @@ public class NetworkTests
 	[Fact]
 	public void N1_PlayersSeeEachOtherMoveLightAnimateAndLeave()
 	{
-		string output = Play.Run(Together, "peer 2", "axis 1 Vertical", "tap F", "frames 20", "inspect Player(Clone)", "peer 1", "inspect otherPlayer",
+		string output = Play.Clean(Together, "peer 2", "axis 1 Vertical", "tap F", "frames 20", "inspect Player(Clone)", "peer 1", "inspect otherPlayer",
 			"inspect otherPlayer/lightPlayer", "inspect Player(Clone)", "peer 2", "axis 0 Vertical", Quit, "peer 1", "inspect otherPlayer");
-		Assert.DoesNotContain("Exception", Of(output, 1));
-		Assert.DoesNotContain("Exception", output.Substring(0, output.LastIndexOf("[2] Player(Clone) active")));
 		float walked = Number(Regex.Match(output, @"\[2\] Player\(Clone\) active position \(\S+, \S+, (\S+)\)").Groups[1].Value);
 		float seen = Number(Regex.Match(output, @"\[1\] otherPlayer active position \(\S+, \S+, (\S+)\)").Groups[1].Value);
 		Assert.InRange(walked - seen, 0, 0.3);
 		Assert.Contains("playing=walk", Of(output, 1).Substring(Of(output, 1).IndexOf("otherPlayer active")));
 		Assert.Contains("[1]   Light disabled", output);
 		Assert.Contains("[1] no active object otherPlayer", output);
+		Assert.Contains("[2] level Menu", output);
 	}
 
 	[Fact]
@@ -124,7 +128,7 @@ public class NetworkTests
 		string output = Play.Clean(Together, "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", look, "peer 2", look,
 			"inspect Player(Clone)", Walk(2, 2, 0, 0), "inspect Player(Clone)", Walk(2, 0, 3, 2.7f), "inspect Player(Clone)", Pages(2, 0, 1), "frames 1", "peer 1", "show", "frames 1000",
 			"inspect SlenderPerso(Clone)", "peer 2", "inspect SlenderPerso(Clone)", "inspect Player(Clone)", Pages(2, 1, 7),
-			"inspect Player(Clone)", Walk(2, 3, 0, 1.5f), "tap Mouse0", "tap G", "frames 250", "peer 1", "inspect Battery1", "inspect BatteryPickup(Clone)");
+			"inspect Player(Clone)", Walk(2, 3, 0, 1.5f), "tap Mouse0", "tap G", "frames 400", "peer 1", "inspect Battery1", "inspect BatteryPickup(Clone)");
 		foreach (string b in buildings) Assert.Equal(Position(output, 1, b + "(Clone)"), Position(output, 2, b + "(Clone)"));
 		Assert.Contains("[1] no active object Battery1", output);
 		Assert.Contains("[1] BatteryPickup(Clone) active", output);
@@ -136,13 +140,15 @@ public class NetworkTests
 		Assert.Equal(16, Regex.Matches(output, "play PageSound").Count);
 		Assert.Matches(@"\[1\] stop Ambiance[\s\S]*\[1\] play EndMusic", output);
 		Assert.Matches(@"\[2\] stop Ambiance[\s\S]*\[2\] play EndMusic", output);
+		Assert.Single(Regex.Matches(output, @"\[2\] play EndMusic"));
 	}
 
 	[Fact]
 	public void N2_CreatureFallsAreCorrectedOnEveryPeer()
 	{
-		string output = Play.Clean(Together, "peer 2", "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", "peer 1", "inspect Player(Clone)", Walk(1, 2, 0, 0), "inspect Player(Clone)", Walk(1, 0, 3, 2.7f), "inspect Player(Clone)", Pages(1, 0, 6), "show", "axis 112.5 Mouse X", "frames 1", "axis 0 Mouse X", "frames 4000");
+		string output = Play.Clean(Together, "peer 2", "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", "peer 1", "inspect Player(Clone)", Walk(1, 2, 0, 0), "inspect Player(Clone)", Walk(1, 0, 3, 2.7f), "inspect Player(Clone)", Pages(1, 0, 6), "show", "axis 112.5 Mouse X", "frames 1", "axis 0 Mouse X", "frames 4000", Quit);
 		Assert.Contains("[1] text nbPage: Pages : 6/8", output);
+		Assert.Contains("[1] level Menu", output);
 		Assert.True(Regex.Matches(output, @"\[2\] Slenderman spawn tenté").Count >= 4);
 	}
 
@@ -155,13 +161,23 @@ public class NetworkTests
 	public void N3_DeathOnlineSpectatorThenDeathScreenWhenAlone()
 	{
 		string output = Play.Run(Together, "frames 2", "inspect Player(Clone)", Walk(1, 0, -18, 12), "frames 150", "show", "inspect DeadCamera(Clone)",
-			"peer 2", "frames 2", "inspect otherPlayer", "inspect otherPlayer/Bip001/Bip001 Pelvis", "inspect Player(Clone)", Walk(2, 0, -18, 12), "frames 150");
+			"inspect otherPlayer/Camera", "peer 2", "frames 2", "inspect otherPlayer", "inspect otherPlayer/Bip001/Bip001 Pelvis", "inspect Player(Clone)", Walk(2, 0, -18, 12), "frames 150");
 		Assert.DoesNotContain("Exception", output);
+		Assert.Matches(@"\[1\] Camera active[^\n]*\n[^\n]*\n\[1\]   Camera enabled", output);
 		Assert.Contains("[1] text _DEAD_TEXT: You are dead", output);
 		Assert.DoesNotContain("[1] text nbPage", output);
 		Assert.Contains("[1] DeadCamera(Clone) active", output);
 		Assert.Matches(@"\[2\] otherPlayer active position \S+ \S+ \S+\) tag OtherPlayersDead", output);
 		Assert.Contains("[2]   Renderer disabled", output);
 		Assert.Matches(@"\[2\] level Death[\s\S]*\[1\] level Death", output);
+	}
+
+	[Fact]
+	public void N3_TouchingTheCreatureKillsOnlyThatPlayer()
+	{
+		string output = Play.Clean(Together, "peer 2", "inspect Player(Clone)", Walk(2, 0, -18, 0), "frames 20", "peer 1", "inspect Player(Clone)");
+		Assert.Contains("[2] level Death", output);
+		Assert.DoesNotContain("[1] level Death", output);
+		Assert.Contains("[1] Player(Clone) active", output);
 	}
 }
