@@ -15,7 +15,7 @@ public static partial class Levels
 		{
 			GameObject model = Go(names[i] + "Model");
 			model.Add<Renderer>();
-			database.items.Add(new InvBaseItem { id16 = i + 1, name = names[i], slot = slots[i], attachment = Engine.Prefab(model) });
+			database.items.Add(new InvBaseItem { id = i + 1, name = names[i], slot = slots[i], attachment = Engine.Prefab(model) });
 		}
 		GameObject hero = Go("Hero");
 		var equipment = hero.Add<InvEquipment>();

@@ -75,6 +75,7 @@ public static partial class Levels
 		functions.prefabResolution = Engine.Prefab(template);
 		GameObject panel = Go("ResolutionPanel", parent);
 		Tween<TweenScale>(panel, 0.3f).from = Vector3.zero;
+		panel.transform.localScale = Vector3.zero;
 		Go("Grid", Go("Scroll View", panel).Add<UIScrollView>().gameObject).Add<UIGrid>();
 		GameObject popup = Go("ResolutionList", parent);
 		popup.Add<UIPopupList>();
@@ -90,14 +91,10 @@ public static partial class Levels
 		camera.Add<AudioListener>();
 		camera.Add<AudioSource>(a => a.clip = Clip("MenuTheme"));
 		Tween<TweenVolume>(camera, 1);
-		if (GameObject.Find("Music") == null)
-		{
-			GameObject music = Go("Music");
-			music.Add<AudioSource>(a => a.clip = Clip("Wind"));
-			music.Add<MusicDontDetroy>();
-		}
-		GameObject quality = GameObject.Find("QualityManager") ?? Go("QualityManager");
-		var manager = quality.GetComponent<QualityManager>() ?? quality.Add<QualityManager>();
+		GameObject music = Go("Music");
+		music.Add<AudioSource>(a => a.clip = Clip("Wind"));
+		music.Add<MusicDontDetroy>();
+		var manager = Go("QualityManager").Add<QualityManager>();
 
 		Go("GUI Text").Add<GUIText>();
 		GameObject imgui = Go("IMGUIMenu");

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Peer
@@ -28,6 +29,7 @@ public static class Peer
 		string[] words = line.Split(new[] { ' ' }, 2);
 		string rest = words.Length > 1 ? words[1] : "";
 		string[] args = rest.Split(new[] { ' ' }, 2);
+		GameObject go;
 		switch (words[0])
 		{
 		case "frame":
@@ -51,10 +53,10 @@ public static class Peer
 			GUI.typed = rest;
 			break;
 		case "send":
-			if (Found(args[1])) Engine.Send(GameObject.Find(args[1]), args[0]);
+			if ((go = Found(args[1])) != null) Engine.Send(go, args[0]);
 			break;
 		case "input":
-			if (Found(args[1]) && GameObject.Find(args[1]).GetComponent<UIInput>().enabled) GameObject.Find(args[1]).GetComponent<UIInput>().value = args[0];
+			if ((go = Found(args[1])) != null && go.GetComponent<UIInput>().enabled) go.GetComponent<UIInput>().value = args[0];
 			break;
 		case "level":
 			Application.LoadLevel(rest);
@@ -63,7 +65,7 @@ public static class Peer
 			Show();
 			break;
 		case "inspect":
-			if (Found(rest)) Inspect(GameObject.Find(rest));
+			if ((go = Found(rest)) != null) Inspect(go);
 			break;
 		default:
 			Engine.Print("unknown command " + line);
@@ -74,11 +76,16 @@ public static class Peer
 
 	static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
 
-	static bool Found(string path)
+	/// <summary>The object at PATH; a last step ending in #N is the Nth active object of that name, in the order of creation.</summary>
+	static GameObject Found(string path)
 	{
-		if (GameObject.Find(path) != null) return true;
-		Engine.Print("no active object " + path);
-		return false;
+		Match m = Regex.Match(path, @"^(?:(.*)/)?([^/]+)#(\d+)$");
+		GameObject parent = m.Groups[1].Success ? GameObject.Find(m.Groups[1].Value) : null;
+		GameObject go = !m.Success ? GameObject.Find(path) : m.Groups[1].Success && parent == null ? null : Engine.objects
+			.Where(o => o.name == m.Groups[2].Value && o.activeInHierarchy && (parent == null || o.transform.parent == parent.transform))
+			.Skip(int.Parse(m.Groups[3].Value) - 1).FirstOrDefault();
+		if (go == null) Engine.Print("no active object " + path);
+		return go;
 	}
 
 	static void Show()

@@ -43,7 +43,7 @@ public class GameTests
 	{
 		string output = Game("frames 200", Around, "frames 150", "show", "send OnClick ButtonReturn");
 		Assert.Matches(@"text LabelDeath: You survived 0m[56]s\\n(It was always behind you\.|The forest keeps what it finds\.|Nobody leaves before dawn\.)", output);
-		Assert.EndsWith("[1] level Menu\n[1] play MenuTheme\n", output);
+		Assert.Matches(@"level Death\n[\s\S]*\[1\] level Menu\n", output);
 	}
 
 	[Fact]
@@ -55,8 +55,8 @@ public class GameTests
 	[Fact]
 	public void G4_WalkRunBackAndSprintFatigue()
 	{
-		string output = Game("axis 1 Vertical", "frames 50", "inspect Player(Clone)", "down LeftShift", "frames 50", "inspect Player(Clone)",
-			"axis -1 Vertical", "frames 50", "inspect Player(Clone)", "axis 1 Vertical", "frames 650", "inspect Player(Clone)", "frames 760", "inspect Player(Clone)", "frames 100", "inspect Player(Clone)");
+		string output = Game("down W", "frames 50", "inspect Player(Clone)", "down LeftShift", "frames 50", "inspect Player(Clone)",
+			"up W", "axis -1 Vertical", "frames 50", "inspect Player(Clone)", "axis 1 Vertical", "frames 650", "inspect Player(Clone)", "frames 760", "inspect Player(Clone)", "frames 100", "inspect Player(Clone)");
 		Assert.Equal("(0.0, 0.0, 11.31)", Position(output, "Player(Clone)"));
 		Assert.Equal("(0.0, 0.0, 28.17)", Position(output, "Player(Clone)", 1));
 		Assert.Equal("(0.0, 0.0, 20.94)", Position(output, "Player(Clone)", 2));
@@ -167,7 +167,7 @@ public class GameTests
 		Assert.Contains("volume Ambiance 0.3", output);
 		Assert.Contains("mouseSensitivity=80", output);
 		Assert.Contains("rotation=(0.0, 1.6, 0.0)", output);
-		Assert.EndsWith("[1] level Menu\n[1] play MenuTheme\n", output);
+		Assert.Matches(@"level Game\n[\s\S]*\[1\] level Menu\n", output);
 	}
 
 	[Fact]

@@ -33,9 +33,10 @@ public class InventoryTests
 	[Fact]
 	public void I3_TheModelSitsOnTheAttachmentPointOfItsSlot()
 	{
-		string output = Inventory("inspect Hero/RightHand/SwordModel(Clone)", "inspect Hero/RightHand", "inspect Hero/Chest");
+		string output = Inventory("send OnClick WeaponSlot", "frames 1", "send OnClick WeaponSlot", "frames 1",
+			"inspect Hero/RightHand/SwordModel(Clone)", "inspect Hero/RightHand", "inspect Hero/Chest");
 		Assert.Contains("SwordModel(Clone) active position (-1.5, 1.0, 0.0)", output);
-		Assert.Contains("children: SwordModel(Clone)", output);
+		Assert.Contains("children: SwordModel(Clone)\n", output);
 		Assert.Contains("slot=Body\n[1]   children: \n", output);
 	}
 

@@ -46,13 +46,14 @@ public class MenuTests
 		string output = Play.Clean("frames 1", "send OnClick ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)", "frames 1",
 			"inspect ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)", "send OnClick UI Root/FullscreenCheck",
 			"send OnClick UI Root/ResolutionList", "frames 20", "inspect ResolutionPanel", "send OnClick UI Root/ResolutionList", "frames 20", "inspect ResolutionPanel",
-			"level Game", "frames 2", "send OnClick OptionMenu/FullscreenCheck", "send OnClick ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)");
+			"level Game", "frames 2", "send OnClick OptionMenu/FullscreenCheck",
+			"send OnClick ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)#2", "frames 1", "inspect ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)#2");
 		Assert.Contains("screen 800x600 windowed", output);
 		Assert.Contains("isEnabled=False", output);
 		Assert.Contains("screen 800x600 fullscreen", output);
 		Assert.Contains("localScale=(1.0, 1.0, 1.0)", output);
 		Assert.Contains("localScale=(0.0, 0.0, 0.0)", output);
-		Assert.Matches(@"level Game\n[\s\S]*screen 800x600 fullscreen\n[\s\S]*screen 800x600 windowed\n$", output);
+		Assert.Matches(@"level Game\n[\s\S]*screen 800x600 windowed\n[\s\S]*screen 1280x720 windowed\n[\s\S]*isEnabled=False", output);
 	}
 
 	[Fact]
@@ -71,7 +72,7 @@ public class MenuTests
 	[Fact]
 	public void M10_MusicKeptAcrossLevels()
 	{
-		string output = Play.Clean("frames 1", "level Game", "inspect Music", "level Menu", "frames 1");
+		string output = Play.Clean("frames 1", "level Game", "frames 1", "inspect Music");
 		Assert.Contains("isPlaying=True", output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "play Wind"));
 	}

@@ -9,7 +9,7 @@ public class InvBaseItem
 {
 	public enum Slot { None, Weapon, Shield, Body, Head }
 
-	public int id16;
+	public int id;
 	public string name;
 	public Slot slot;
 	public int minItemLevel = 1, maxItemLevel = 50;
@@ -18,16 +18,15 @@ public class InvBaseItem
 
 public class InvGameItem
 {
-	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
+	/// <summary>Twelve grades, from the worst to the best.</summary>
+	public enum Quality { Ruined, Cracked, Dull, Rough, Plain, Sound, Fine, Keen, Bright, Rare, Heroic, Mythic }
 
-	public int itemID;
 	public InvBaseItem baseItem;
-	public Quality quality = Quality.Sturdy;
+	public Quality quality;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem template)
 	{
-		itemID = id;
 		baseItem = template;
 	}
 
@@ -38,15 +37,23 @@ public class InvDatabase : MonoBehaviour
 {
 	public List<InvBaseItem> items = new List<InvBaseItem>();
 
-	/// <summary>The databases of the scene, in the order they were made.</summary>
+	static List<InvDatabase> databases = new List<InvDatabase>();
+
+	void Awake() { databases.Add(this); }
+
+	/// <summary>The databases that are still there, in the order they woke.</summary>
 	public static InvDatabase[] list
 	{
-		get { return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<InvDatabase>()).Where(d => d != null).ToArray(); }
+		get
+		{
+			databases.RemoveAll(d => d == null);
+			return databases.ToArray();
+		}
 	}
 
 	public static InvBaseItem FindByID(int id)
 	{
-		return list.SelectMany(d => d.items).FirstOrDefault(i => i.id16 == id);
+		return list.SelectMany(d => d.items).FirstOrDefault(i => i.id == id);
 	}
 }
 

@@ -45,7 +45,7 @@ namespace UnityEngine
 		public float detailObjectDistance, detailObjectDensity, treeDistance, treeBillboardDistance;
 	}
 
-	public enum ForceMode { Force, Impulse }
+	public enum ForceMode { Impulse }
 
 	/// <summary>Keeps the velocity that forces give it; nothing moves the body.</summary>
 	public class Rigidbody : Component
@@ -53,7 +53,7 @@ namespace UnityEngine
 		public float mass = 1;
 		public Vector3 velocity;
 
-		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime); }
+		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force / mass; }
 	}
 
 	public class AudioSource : Behaviour

@@ -21,8 +21,6 @@ namespace UnityEngine
 	{
 		internal int peer;
 		public string ipAddress;
-
-		public override string ToString() { return peer.ToString(); }
 	}
 
 	public struct NetworkMessageInfo { }

@@ -45,7 +45,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, A, D, F, G, R, S, W, LeftShift, Mouse0 }
+	public enum KeyCode { None, Escape, A, D, F, G, R, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, Mouse0 }
 
 	/// <summary>Keys, mouse buttons and axes as the example sets them.</summary>
 	public static class Input
@@ -54,11 +54,17 @@ namespace UnityEngine
 		public static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
 
+		/// <summary>An axis that `axis` has not set follows the keys, as in Unity's default input settings.</summary>
 		public static float GetAxis(string name)
 		{
 			float v;
-			return axes.TryGetValue(name, out v) ? v : 0;
+			if (axes.TryGetValue(name, out v)) return v;
+			if (name == "Horizontal") return Keys(KeyCode.D, KeyCode.RightArrow) - Keys(KeyCode.A, KeyCode.LeftArrow);
+			if (name == "Vertical") return Keys(KeyCode.W, KeyCode.UpArrow) - Keys(KeyCode.S, KeyCode.DownArrow);
+			return 0;
 		}
+
+		static float Keys(KeyCode key, KeyCode arrow) { return GetKey(key) || GetKey(arrow) ? 1 : 0; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
