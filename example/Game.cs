@@ -100,7 +100,7 @@ public static partial class Levels
 		creature.Add<CharacterController>(c => { c.center = new Vector3(0, 1.5f, 0); c.height = 3; });
 		creature.Add<NetworkView>();
 		creature.Add<Slender>(s => { s.TrySpawnEvery = 20; s.PercentageOfSlenderSpawn = 100; });
-		creature.Add<SlenderTP>(s => s.TrySpawnEvery = 60);
+		creature.Add<SlenderTP>(s => { s.TrySpawnEvery = 60; s.PercentageOfSpawnSlender = 100; });
 		creature.Add<SlenderMovement>();
 		GameObject body = Go("Body", creature);
 		body.layer = 8;

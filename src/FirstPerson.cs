@@ -29,10 +29,11 @@ public class FirstPerson : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		horizontalDirection += Input.GetAxis ("Mouse X") * mouseSensitivity * Time.deltaTime;
+		// A positive pitch looks down, so the mouse moving up lowers the pitch to look up, unless inverted.
 		if(!GlobalVars.invertedAxeY){
-			verticalDirection += Input.GetAxis ("Mouse Y") * mouseSensitivity * Time.deltaTime;
-		} else {
 			verticalDirection -= Input.GetAxis ("Mouse Y") * mouseSensitivity * Time.deltaTime;
+		} else {
+			verticalDirection += Input.GetAxis ("Mouse Y") * mouseSensitivity * Time.deltaTime;
 		}
 		// Pitch is clamped between -80 and 60 degrees; yaw keeps adding up with no limit.
 		verticalDirection = Mathf.Clamp(verticalDirection, minY, maxY);

@@ -95,7 +95,7 @@ public class MenuFunctions : MonoBehaviour {
 
 	public void DestroyServer(){
 		// Close connections
-		for(int i = 1; i <= Network.connections.Length-1; i++){
+		for(int i = 0; i <= Network.connections.Length-1; i++){
 			Network.CloseConnection(Network.connections[i], true);
 		}
 		
@@ -110,13 +110,10 @@ public class MenuFunctions : MonoBehaviour {
 	private void PopulateResolutions(){
 		foreach(Resolution rs in Screen.resolutions){
 
-			// This is the prefab itself, not a copy, so every edit here changes the prefab asset.
-			// A click delegate is added to it on each pass, so later buttons carry more handlers.
-			GameObject template = prefabResolution;
+			// The button is a copy of the prefab, so each gets its own label and a single click delegate.
+			GameObject template = NGUITools.AddChild(GameObject.Find("ResolutionPanel").transform.Find("Scroll View").transform.Find("Grid").gameObject, prefabResolution);
 			template.transform.Find("Label").GetComponent<UILabel>().text = rs.width + "x" + rs.height;
 			template.GetComponent<UIButton>().onClick.Add(new EventDelegate(SetResolution));
-			
-			NGUITools.AddChild(GameObject.Find("ResolutionPanel").transform.Find("Scroll View").transform.Find("Grid").gameObject, template);
 			
 			GameObject.Find("ResolutionPanel").transform.Find("Scroll View").transform.Find("Grid").GetComponent<UIGrid>().Reposition();
 		}

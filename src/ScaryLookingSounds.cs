@@ -20,6 +20,7 @@ public class ScaryLookingSounds : MonoBehaviour
 		private Vector3 ThreeQuartRightDir;
 	
 		private bool flashTickling;
+		private bool flashTickedOff;
 
 		private RaycastHit hit;
 		private PageManager pageManager;
@@ -41,7 +42,7 @@ public class ScaryLookingSounds : MonoBehaviour
 		{
 				flashTickling = false;
 				pageManager = GameObject.Find ("PagesManager").GetComponent<PageManager> ();
-				cam = GameObject.Find ("Player(Clone)").transform.Find ("Camera").gameObject;
+				cam = transform.Find ("Camera").gameObject;
 				sun = GameObject.Find ("Sun").gameObject;
 				flashlight = transform.Find ("lightPlayer").GetComponent<Light> ();
 				// Every reUseSoundAfter seconds firstTime is re-armed, which limits the scare
@@ -149,11 +150,11 @@ public class ScaryLookingSounds : MonoBehaviour
 
 		private void FlashTick ()
 		{
-				if (flashTickling)
+				// A light left off when flashTickling clears is toggled back on once more.
+				if (flashTickling || flashTickedOff)
 				{
-						// If flashTickling clears while the light is off, it stays off until the
-						// next toggle.
 						flashlight.enabled = !flashlight.enabled;
+						flashTickedOff = !flashlight.enabled;
 				}
 		}
 

@@ -254,6 +254,8 @@ public class Slender : MonoBehaviour {
 		// Only layer 8 can be hit, and a hit counts only when the object is named "Body".
 		int layerMask = 1 << 8;
 		float rayDistance = distance;
+		// Looked up at each check, once the other players' copies are renamed, so it is this peer's camera.
+		cam = GameObject.Find("Player(Clone)").transform.Find("Camera").gameObject;
 		Vector3 forward = GameObject.Find("Player(Clone)").transform.TransformDirection(Vector3.forward);
 		// Nine rays fan out from the camera along the player's facing, from straight ahead to
 		// about 48 degrees each side (x offset 1.1 over z 2).

@@ -91,8 +91,7 @@ public class SlenderTP : MonoBehaviour {
 		// Only layer 11 can be hit, and a hit counts only when tagged "Player".
 		int layerMask = 1 << 11;
 		float rayDistance = distance;
-		// Directions come from the "SlenderPerso(Clone)" transform, while rays start at the player
-		// camera.
+		// Rays start at the creature and fan out along its facing, toward the player it turns to.
 		Vector3 forward = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward);
 		Vector3 forwardStrafe = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward + new Vector3(-0.25f,0,1));
 		Vector3 forwardStrafe2 = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward + new Vector3(0.25f,0,1));
@@ -103,7 +102,7 @@ public class SlenderTP : MonoBehaviour {
 		Vector3 forwardStrafe7 = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward + new Vector3(-1.1f,0,1));
 		Vector3 forwardStrafe8 = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward + new Vector3(1.1f,0,1));
 		
-		if (Physics.Raycast(new Ray(cam.transform.position, forward), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe7), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe8), out hit, rayDistance, layerMask)  || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe), out hit, rayDistance, layerMask)  || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe2), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe3), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe4), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe5), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(cam.transform.position, forwardStrafe6), out hit, rayDistance, layerMask))
+		if (Physics.Raycast(new Ray(transform.position, forward), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(transform.position, forwardStrafe7), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(transform.position, forwardStrafe8), out hit, rayDistance, layerMask)  || Physics.Raycast(new Ray(transform.position, forwardStrafe), out hit, rayDistance, layerMask)  || Physics.Raycast(new Ray(transform.position, forwardStrafe2), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(transform.position, forwardStrafe3), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(transform.position, forwardStrafe4), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(transform.position, forwardStrafe5), out hit, rayDistance, layerMask) || Physics.Raycast(new Ray(transform.position, forwardStrafe6), out hit, rayDistance, layerMask))
 		{
 			if(hit.transform.tag != "Player"){return false;}
 			return true;

@@ -70,8 +70,7 @@ public class GameTests
 	{
 		string output = Game(Right, "axis 10 Mouse Y", "frames 1", "axis 0 Mouse Y", "frames 1", "inspect Player(Clone)/Camera",
 			"send OnClick OptionMenu/CheckMouseAxis", "axis 10 Mouse Y", "frames 2", "axis 0 Mouse Y", "frames 1", "inspect Player(Clone)/Camera");
-		Assert.Contains("rotation=(8.0, 90.0, 0.0)", output);
-		Assert.Contains("rotation=(352.0, 90.0, 0.0)", output);
+		Assert.Matches(@"rotation=\(352\.0, 90\.0, 0\.0\)[\s\S]*rotation=\(8\.0, 90\.0, 0\.0\)", output);
 	}
 
 	[Fact]
@@ -118,10 +117,10 @@ public class GameTests
 		string output = Game("tap Mouse0", "frames 1", "show", "inspect SlenderPerso(Clone)", "frames 150",
 			"tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "frames 1", "show", "inspect SlenderPerso(Clone)", "frames 400");
 		Assert.Contains("text nbPage: Pages : 1/8", output);
-		Assert.Contains("PercentageOfSpawnSlender=38", output);
+		Assert.Contains("PercentageOfSpawnSlender=106", output);
 		Assert.Contains("play PageSound\n", output.Substring(0, output.IndexOf("play ScarySound")));
 		Assert.Contains("text nbPage: HELP!", output);
-		Assert.Contains("PercentageOfSpawnSlender=80", output);
+		Assert.Contains("PercentageOfSpawnSlender=148", output);
 		Assert.Equal(8, Regex.Matches(output, "play PageSound").Count);
 		Assert.Matches(@"stop Ambiance\n[\s\S]*play EndMusic", output);
 	}
@@ -135,6 +134,8 @@ public class GameTests
 		Assert.Contains("Light enabled", output);
 		Assert.Contains("Light disabled", output);
 		Assert.EndsWith("[1] level Death\n", output);
+		output = Game(Around, "frames 30", "inspect Player(Clone)/lightPlayer", Around, "frames 60", "inspect Player(Clone)/lightPlayer");
+		Assert.Matches(@"Light disabled[\s\S]*Light enabled", output);
 	}
 
 	[Fact]
@@ -145,6 +146,9 @@ public class GameTests
 		Assert.Contains("rotation=(0.0, 180.0, 0.0)", output);
 		output = Game("tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", Right, "frames 1000", "inspect SlenderPerso(Clone)");
 		Assert.Equal("(-40.0, 0.0, 0.0)", Position(output, "SlenderPerso(Clone)"));
+		output = Game("tap Mouse0", "frames 5500");
+		Assert.Equal(2, Regex.Matches(output, "Démarrage de la co routine").Count);
+		Assert.DoesNotContain("re téléportation", output);
 	}
 
 	[Fact]

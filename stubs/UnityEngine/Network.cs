@@ -49,7 +49,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Scene views are numbered in the order the level creates them and belong to the server;
-	/// a networked instance's views are numbered by their owner.</summary>
+	/// a networked instance's views are numbered by their owner; a plain copy's view has none (0).</summary>
 	public class NetworkView : Behaviour
 	{
 		public Component observed;
@@ -199,7 +199,7 @@ namespace UnityEngine
 
 		static NetworkView View(int id)
 		{
-			NetworkView view = Views().FirstOrDefault(v => v.viewID == id);
+			NetworkView view = Views().FirstOrDefault(v => v.viewID == id && id != 0);
 			if (view == null) Engine.Print("View ID " + id + " not found");
 			return view;
 		}

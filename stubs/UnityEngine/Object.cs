@@ -37,6 +37,8 @@ namespace UnityEngine
 			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = Engine.Clone(source, null, map);
+			// A plain copy's views stay unassigned (0): only Network.Instantiate gives them an id that the peers share.
+			if (Network.nextOwned == 0) foreach (NetworkView view in map.Values.OfType<NetworkView>()) view.viewID = 0;
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
