@@ -124,7 +124,7 @@ public class Death : MonoBehaviour
 		/*We change the tag of the camera of the dead players to make it appear in white on the map*/
 		transform.Find("Camera").tag = "Untagged";
 
-		((AudioListener)transform.Find("Camera").GetComponent<AudioListener>()).enabled = false;
+		transform.Find("Camera").GetComponent<AudioListener>().enabled = false;
 
 		GetComponent<PlayerOnline>().enabled = false;
 		GetComponent<Movement>().enabled = false;

@@ -130,7 +130,7 @@ public class MenuFunctions : MonoBehaviour {
 	public void SetResolution(){
 		// The label is split on 'x', so "1280x720" gives width 1280 and height 720; a label
 		// without it throws.
-		string[] Resolution = UIButton.current.transform.Find("Label").GetComponent<UILabel>().text.Split(char.Parse("x"));
+		string[] Resolution = UIButton.current.transform.Find("Label").GetComponent<UILabel>().text.Split('x');
 		Debug.Log("w:" + int.Parse(Resolution[0]) + "h:" + int.Parse(Resolution[1]));
 
 		Screen.SetResolution(int.Parse(Resolution[0]), int.Parse(Resolution[1]), GameObject.Find("FullscreenCheck").GetComponent<UIToggle>().value);

@@ -18,8 +18,8 @@ public class RandomSounds : MonoBehaviour {
 	void SpawnObject()
 	{
 		Debug.Log("Tentative de spawn object");
-		// Range is already an int, so rounding changes nothing; at 50, 51 of 101 rolls succeed.
-		if (PercentageOfSpawnSound >= Mathf.RoundToInt (Random.Range(0, 101)))
+		// The roll is 0 to 100, so at 50, 51 of 101 rolls succeed.
+		if (PercentageOfSpawnSound >= Random.Range(0, 101))
 		{
 			Debug.Log("Tentative réussie !");
 			GameObject SpawnThat = ObjectsToSpawn[Random.Range(0,ObjectsToSpawn.Length)].gameObject;
