@@ -76,7 +76,7 @@ public class Death : MonoBehaviour
 			transform.Find("Camera").camera.enabled = false;
 			transform.Find("Spawners").gameObject.SetActive(false);
 		
-			GameObject deadcam = (GameObject)Instantiate(camDead);
+			Instantiate(camDead);
 			GameObject.Find("HUD").gameObject.SetActive(false);
 			
 			firstTime = false;

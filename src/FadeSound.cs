@@ -24,13 +24,11 @@ public class FadeSound : MonoBehaviour {
 			if(GameObject.Find("CricketSound").GetComponent<AudioSource>().volume>0.1)
 			{
 				Debug.Log("entré");
-				TweenVolume triggerE = GameObject.Find("CricketSound").GetComponent<TweenVolume>();
-				triggerE.PlayForward();
+				GameObject.Find("CricketSound").GetComponent<TweenVolume>().PlayForward();
 			}
 			else
 			{
-				TweenVolume triggerE = GameObject.Find("CricketSound").GetComponent<TweenVolume>();
-				triggerE.PlayReverse();
+				GameObject.Find("CricketSound").GetComponent<TweenVolume>().PlayReverse();
 			}	
 				
 		}

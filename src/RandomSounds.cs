@@ -22,10 +22,9 @@ public class RandomSounds : MonoBehaviour {
 		if (PercentageOfSpawnSound >= Random.Range(0, 101))
 		{
 			Debug.Log("Tentative réussie !");
-			GameObject SpawnThat = ObjectsToSpawn[Random.Range(0,ObjectsToSpawn.Length)].gameObject;
-			GameObject Temp = Instantiate(SpawnThat, transform.position, Quaternion.identity) as GameObject;
+			GameObject spawned = Instantiate(ObjectsToSpawn[Random.Range(0,ObjectsToSpawn.Length)], transform.position, Quaternion.identity) as GameObject;
 			// Each spawned sound object is removed after 50 seconds so they do not pile up.
-			Destroy(Temp,50.0f);
+			Destroy(spawned,50.0f);
 		}
 	}
 }

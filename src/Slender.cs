@@ -249,11 +249,10 @@ public class Slender : MonoBehaviour {
 		}
 	}
 	
-	bool IsObjectLookingAtSlender(float distance)
+	bool IsObjectLookingAtSlender(float rayDistance)
 	{
 		// Only layer 8 can be hit, and a hit counts only when the object is named "Body".
 		int layerMask = 1 << 8;
-		float rayDistance = distance;
 		// Looked up at each check, once the other players' copies are renamed, so it is this peer's camera.
 		cam = GameObject.Find("Player(Clone)").transform.Find("Camera").gameObject;
 		Vector3 forward = GameObject.Find("Player(Clone)").transform.TransformDirection(Vector3.forward);

@@ -86,11 +86,10 @@ public class SlenderTP : MonoBehaviour {
 		}
 	}
 	
-	bool IsObjectLookingAtSlender(float distance)
+	bool IsObjectLookingAtSlender(float rayDistance)
 	{
 		// Only layer 11 can be hit, and a hit counts only when tagged "Player".
 		int layerMask = 1 << 11;
-		float rayDistance = distance;
 		// Rays start at the creature and fan out along its facing, toward the player it turns to.
 		Vector3 forward = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward);
 		Vector3 forwardStrafe = GameObject.Find("SlenderPerso(Clone)").transform.TransformDirection(Vector3.forward + new Vector3(-0.25f,0,1));
