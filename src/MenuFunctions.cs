@@ -119,8 +119,8 @@ public class MenuFunctions : MonoBehaviour {
 		}
 	}
 
-	public void EnabledDisableListResolution(GameObject compnent){
-		if(compnent.GetComponent<UIPopupList>().isOpen){
+	public void EnabledDisableListResolution(GameObject component){
+		if(component.GetComponent<UIPopupList>().isOpen){
 			GameObject.Find("ResolutionPanel").GetComponent<TweenScale>().PlayForward();
 		} else {
 			GameObject.Find("ResolutionPanel").GetComponent<TweenScale>().PlayReverse();

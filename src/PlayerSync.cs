@@ -104,13 +104,13 @@ public class PlayerSync : MonoBehaviour {
 				}
 
 			}else{
-				bool renderEnabled = false;
-				int recievedCamTag = 0;
-				stream.Serialize(ref renderEnabled);
-				stream.Serialize(ref recievedCamTag);
-				transform.Find("Bip001").transform.Find ("Bip001 Pelvis").renderer.enabled = renderEnabled;
-				transform.Find ("Bip001").transform.Find ("Bip001 Pelvis").transform.Find ("Bip001 Spine").transform.Find ("Bip001 Spine1").transform.Find ("Bip001 Neck").transform.Find ("Bip001 R Clavicle").transform.Find ("Bip001 R UpperArm").transform.Find ("Bip001 R Forearm").transform.Find ("Bip001 R Hand").transform.Find ("wrench").renderer.enabled = renderEnabled;
-				if (recievedCamTag == 1)
+				bool receivedRenderEnabled = false;
+				int receivedCamTag = 0;
+				stream.Serialize(ref receivedRenderEnabled);
+				stream.Serialize(ref receivedCamTag);
+				transform.Find("Bip001").transform.Find ("Bip001 Pelvis").renderer.enabled = receivedRenderEnabled;
+				transform.Find ("Bip001").transform.Find ("Bip001 Pelvis").transform.Find ("Bip001 Spine").transform.Find ("Bip001 Spine1").transform.Find ("Bip001 Neck").transform.Find ("Bip001 R Clavicle").transform.Find ("Bip001 R UpperArm").transform.Find ("Bip001 R Forearm").transform.Find ("Bip001 R Hand").transform.Find ("wrench").renderer.enabled = receivedRenderEnabled;
+				if (receivedCamTag == 1)
 				{
 					// A dead player is retagged so the "Player" tag search no longer finds them.
 					transform.tag = "OtherPlayersDead";

@@ -19,8 +19,8 @@ public class ScaryLookingSounds : MonoBehaviour
 		private Vector3 ThreeQuartLeftDir;
 		private Vector3 ThreeQuartRightDir;
 	
-		private bool flashTickling;
-		private bool flashTickedOff;
+		private bool flashFlickering;
+		private bool flashFlickeredOff;
 
 		private RaycastHit hit;
 		private PageManager pageManager;
@@ -40,7 +40,7 @@ public class ScaryLookingSounds : MonoBehaviour
 	
 		void Start ()
 		{
-				flashTickling = false;
+				flashFlickering = false;
 				pageManager = GameObject.Find ("PagesManager").GetComponent<PageManager> ();
 				cam = transform.Find ("Camera").gameObject;
 				sun = GameObject.Find ("Sun").gameObject;
@@ -48,7 +48,7 @@ public class ScaryLookingSounds : MonoBehaviour
 				// Every reUseSoundAfter seconds firstTime is re-armed, which limits the scare
 				// sound to at most one per interval.
 				InvokeRepeating ("soundInterval", reUseSoundAfter, reUseSoundAfter);
-				// Toggles the flashlight twice a second; it only changes while flashTickling is
+				// Toggles the flashlight twice a second; it only changes while flashFlickering is
 				// set.
 				InvokeRepeating ("FlashTick", 0.5f, 0.5f);
 
@@ -95,7 +95,7 @@ public class ScaryLookingSounds : MonoBehaviour
 						// prefab would stop every reaction here.
 						if (hit.transform.name == "SlenderPerso(Clone)")
 						{
-								flashTickling = true;
+								flashFlickering = true;
 								if (CanDie)
 								{
 										// Grain climbs at 2 units per second and stops once it
@@ -126,7 +126,7 @@ public class ScaryLookingSounds : MonoBehaviour
 			
 						else
 						{
-								flashTickling = false;
+								flashFlickering = false;
 				
 				
 								// Decays toward 0.2 at 2 units per second; the last step can drop
@@ -139,7 +139,7 @@ public class ScaryLookingSounds : MonoBehaviour
 				}
 				else
 				{
-						flashTickling = false;
+						flashFlickering = false;
 
 						if (cam.GetComponent<NoiseEffect> ().grainIntensityMin > 0.2f)
 						{
@@ -150,11 +150,11 @@ public class ScaryLookingSounds : MonoBehaviour
 
 		private void FlashTick ()
 		{
-				// A light left off when flashTickling clears is toggled back on once more.
-				if (flashTickling || flashTickedOff)
+				// A light left off when flashFlickering clears is toggled back on once more.
+				if (flashFlickering || flashFlickeredOff)
 				{
 						flashlight.enabled = !flashlight.enabled;
-						flashTickedOff = !flashlight.enabled;
+						flashFlickeredOff = !flashlight.enabled;
 				}
 		}
 
