@@ -19,7 +19,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G1_PlayerAtTheSpawnCreatureAtSpawnSlender()
+	public void PlayerAtTheSpawnCreatureAtSpawnSlender()
 	{
 		string output = Game("inspect Player(Clone)", "inspect SlenderPerso(Clone)", "inspect SpawnSlender");
 		Assert.Equal("(0.0, 0.0, 0.0)", Position(output, "Player(Clone)"));
@@ -27,7 +27,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G2_EachBuildingAtOneOfItsSpawnPoints()
+	public void EachBuildingAtOneOfItsSpawnPoints()
 	{
 		string[] buildings = { "Church", "Factory", "OldHouse", "Station", "Workshop" };
 		string output = Game(buildings.SelectMany(b => new object[] { "inspect " + b + "(Clone)", "inspect Spawn" + b + "01", "inspect Spawn" + b + "02", "inspect Spawn" + b + "03" }).ToArray());
@@ -39,7 +39,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_G12_SurvivalTimeAndPhraseOnTheDeathScreen()
+	public void SurvivalTimeAndPhraseOnTheDeathScreen()
 	{
 		string output = Game("frames 200", Around, "frames 150", "show", "send OnClick ButtonReturn");
 		Assert.Matches(@"text LabelDeath: You survived 0m[56]s\\n(It was always behind you\.|The forest keeps what it finds\.|Nobody leaves before dawn\.)", output);
@@ -47,13 +47,13 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_MinutesAndTheWrappedSecondsAfterAMinute()
+	public void MinutesAndTheWrappedSecondsAfterAMinute()
 	{
 		Assert.Matches(@"text LabelDeath: You survived 1m[5-9]s", Game("frames 3200", "axis 1 Vertical", "frames 250", "show"));
 	}
 
 	[Fact]
-	public void G4_WalkRunBackAndSprintFatigue()
+	public void WalkRunBackAndSprintFatigue()
 	{
 		string output = Game("down W", "frames 50", "inspect Player(Clone)", "down LeftShift", "frames 50", "inspect Player(Clone)",
 			"up W", "axis -1 Vertical", "frames 50", "inspect Player(Clone)", "axis 1 Vertical", "frames 650", "inspect Player(Clone)", "frames 760", "inspect Player(Clone)", "frames 100", "inspect Player(Clone)");
@@ -66,7 +66,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_MouseLookWithTheInvertedAxis()
+	public void MouseLookWithTheInvertedAxis()
 	{
 		string output = Game(Right, "axis 10 Mouse Y", "frames 1", "axis 0 Mouse Y", "frames 1", "inspect Player(Clone)/Camera",
 			"send OnClick OptionMenu/CheckMouseAxis", "axis 10 Mouse Y", "frames 2", "axis 0 Mouse Y", "frames 1", "inspect Player(Clone)/Camera");
@@ -74,7 +74,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G6_LadderClimbsWhenFacedCloseUp()
+	public void LadderClimbsWhenFacedCloseUp()
 	{
 		string output = Game("axis 1 Vertical", "frames 50", "inspect Player(Clone)", "axis 0 Vertical", "level Game", Left, "axis 1 Vertical", "frames 50", "inspect Player(Clone)");
 		Assert.Contains("isOnLadder=False", output);
@@ -83,7 +83,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G7_FloorTriggersSwitchStepsAndTheCreatureKills()
+	public void FloorTriggersSwitchStepsAndTheCreatureKills()
 	{
 		string output = Game("axis 1 Vertical", "frames 50", "axis 0 Vertical", "frames 1", "axis -1 Vertical", "frames 300");
 		Assert.Matches(@"play WalkDirt\n\[1\] play RunDirt[\s\S]*volume WalkDirt 0.5[\s\S]*play WalkStone\n\[1\] play RunStone[\s\S]*volume WalkStone 0\n[\s\S]*play WalkWood", output);
@@ -91,7 +91,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G8_FlashlightTogglesDrainsAndShowsTheBattery()
+	public void FlashlightTogglesDrainsAndShowsTheBattery()
 	{
 		string output = Game("frames 50", "inspect Player(Clone)/lightPlayer", "frames 300", "show", "tap F", "frames 100", "inspect Player(Clone)/lightPlayer",
 			"tap F", Right, "tap Mouse0", "frames 1100", "inspect Player(Clone)/lightPlayer", "tap R", "frames 1", "inspect Player(Clone)/lightPlayer");
@@ -103,7 +103,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G9_BatteriesArePickedUsedAndDropped()
+	public void BatteriesArePickedUsedAndDropped()
 	{
 		string output = Game(Right, "tap Mouse0", "tap Mouse0", "frames 1", "show", "tap R", "frames 1", "inspect Player(Clone)/lightPlayer", "tap G", "frames 1", "show", "inspect BatteryPickup(Clone)", "tap Mouse0", "frames 1", "show");
 		Assert.Matches(@"x 2[\s\S]*intensity=3.1[\s\S]*x 0[\s\S]*x 1", output);
@@ -112,7 +112,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G10_PagesCountRaiseTheChanceAndEndTheGame()
+	public void PagesCountRaiseTheChanceAndEndTheGame()
 	{
 		string output = Game("tap Mouse0", "frames 1", "show", "inspect SlenderPerso(Clone)", "frames 150",
 			"tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "tap Mouse0", "frames 1", "show", "inspect SlenderPerso(Clone)", "frames 400");
@@ -126,7 +126,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G11_LookingAtTheCreatureRaisesGrainFlickersAndKills()
+	public void LookingAtTheCreatureRaisesGrainFlickersAndKills()
 	{
 		string output = Game("tap Mouse0", Around, "frames 50", "inspect Player(Clone)/Camera", "inspect Player(Clone)/lightPlayer", "frames 25", "inspect Player(Clone)/lightPlayer", "frames 40");
 		Assert.Single(Regex.Matches(output, "play Horror"));
@@ -139,7 +139,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G13_CreatureAppearsByTierStaysIfSeenAndGoesBack()
+	public void CreatureAppearsByTierStaysIfSeenAndGoesBack()
 	{
 		string output = Game("frames 1000", "inspect SlenderPerso(Clone)", "frames 850", "inspect SlenderPerso(Clone)", Right, "frames 1000", "inspect SlenderPerso(Clone)");
 		Assert.Equal(new[] { "(0.0, 0.0, 40.0)", "(0.0, 0.0, 40.0)", "(0.0, 0.0, -18.0)" }, Regex.Matches(output, @"SlenderPerso\(Clone\) active position (\(.*?\))").Select(m => m.Groups[1].Value));
@@ -152,7 +152,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G14_JumpScareHidesTheHudForHalfASecond()
+	public void JumpScareHidesTheHudForHalfASecond()
 	{
 		string output = Game("frames 1500", "show", "frames 30", "show");
 		Assert.Contains("play Scream\n", output);
@@ -161,7 +161,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G17_PauseFreezesThePlayerAndScaresAndHoldsTheOptions()
+	public void PauseFreezesThePlayerAndScaresAndHoldsTheOptions()
 	{
 		string output = Game("tap Escape", "axis 1 Vertical", "frames 1600", "inspect Player(Clone)", "input 0.3 AmbianceVolume", "input 80 MouseSensitivity",
 			"send OnClick PauseMenu/ButtonResume", "frames 1", "axis 1 Mouse X", "frames 1", "inspect Player(Clone)", "tap Escape", "send OnClick PauseMenu/ButtonQuit");
@@ -175,7 +175,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G15_RandomAmbientSounds()
+	public void RandomAmbientSounds()
 	{
 		string output = Game("frames 505", "inspect Owl(Clone)", "frames 2500");
 		Assert.Contains("Owl(Clone) active position (0.0, 0.0, 10.0)", output);
@@ -183,7 +183,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G16_SoundTriggerOnceAndCricketFade()
+	public void SoundTriggerOnceAndCricketFade()
 	{
 		string output = Game("axis -1 Vertical", "frames 60", "axis 0 Vertical", "frames 100", "axis 1 Vertical", "frames 40", "axis 0 Vertical", "frames 100");
 		Assert.Single(Regex.Matches(output, "play Creak"));
@@ -191,7 +191,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G18_OnScreenMessageShowsThenHides()
+	public void OnScreenMessageShowsThenHides()
 	{
 		string output = Game(Right, "tap Mouse0", "tap Mouse0", "tap R", "frames 1", "tap R", "show", "frames 101", "show");
 		Assert.Contains("text TextMessage: Votre batterie est pleine !", output);
@@ -199,7 +199,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void M9_QualityPresetAppliesInTheGameLevelEachTime()
+	public void QualityPresetAppliesInTheGameLevelEachTime()
 	{
 		string output = Play.Clean("frames 1", "send OnClick Quality/Fastest", "level Game", "frames 2", "inspect Player(Clone)/Camera", "inspect Terrain", "inspect Sun",
 			"level Menu", "send OnClick Quality/Fantastic", "level Game", "frames 2", "inspect Player(Clone)/Camera");

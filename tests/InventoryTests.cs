@@ -13,7 +13,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void I1_EquipsKnownItemsAndWarnsOfAnUnknownId()
+	public void EquipsKnownItemsAndWarnsOfAnUnknownId()
 	{
 		string output = Inventory("show", "inspect Hero", "inspect Hero/LeftHand");
 		Assert.Contains("[1] Can't resolve the item ID of 99", output);
@@ -23,7 +23,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void I2_ClickEquipsARandomItemOfTheFirstDatabase()
+	public void ClickEquipsARandomItemOfTheFirstDatabase()
 	{
 		string clicks = string.Join("\n", System.Linq.Enumerable.Repeat("send OnClick ButtonRandom", 20));
 		string output = Inventory(clicks, "inspect Hero/Chest", "inspect Hero/Head");
@@ -31,7 +31,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void I3_TheModelSitsOnTheAttachmentPointOfItsSlot()
+	public void TheModelSitsOnTheAttachmentPointOfItsSlot()
 	{
 		string output = Inventory("send OnClick WeaponSlot", "frames 1", "send OnClick WeaponSlot", "frames 1",
 			"inspect Hero/RightHand/SwordModel(Clone)", "inspect Hero/RightHand", "inspect Hero/Chest");
@@ -41,7 +41,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void I4_SlotsShowTheirItemAndSwapItWithTheCarriedOne()
+	public void SlotsShowTheirItemAndSwapItWithTheCarriedOne()
 	{
 		string output = Inventory("send OnClick WeaponSlot", "frames 1", "show", "inspect Hero/RightHand", "send OnClick StorageSlot", "frames 1", "show");
 		Assert.Matches(@"text WeaponSlot: \n\[1\] text StorageSlot: \n", output);

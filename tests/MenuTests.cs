@@ -3,7 +3,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void M1_ImguiMenuSwitchesPanelsAndLoadsTheGame()
+	public void ImguiMenuSwitchesPanelsAndLoadsTheGame()
 	{
 		string output = Play.Clean("frames 1", "button About", "frames 1", "show", "button Back", "frames 1", "button Multiplayer", "frames 1", "show", "button Back", "frames 1", "button Solo", "frames 1");
 		Assert.Contains("label Game created by", output);
@@ -12,7 +12,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_M11_QuitEndsTheGame()
+	public void QuitEndsTheGame()
 	{
 		Assert.Contains("[1] quit", Play.Run("frames 1", "button Quit", "frames 1", "frames 5", "show"));
 		string output = Play.Run("send OnClick MainMenu/ButtonQuit", "frames 5", "show");
@@ -20,7 +20,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_PictureButtonHoversAndLoadsLevels()
+	public void PictureButtonHoversAndLoadsLevels()
 	{
 		string output = Play.Clean("frames 1", "send OnMouseEnter BtnSolo", "show", "send OnMouseExit BtnSolo", "show", "send OnMouseDown BtnSolo", "level Death", "send OnMouseDown menuBtn");
 		Assert.Contains("texture BtnSolo: BtnSoloHovered", output);
@@ -29,7 +29,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_NguiSoloFadesThenLoadsTheGame()
+	public void NguiSoloFadesThenLoadsTheGame()
 	{
 		string output = Play.Run("frames 1", "send OnClick MainMenu/ButtonSolo", "frames 45", "inspect MainMenu", "inspect Blackscreen", "frames 6");
 		string fading = output.Substring(0, output.LastIndexOf("children"));
@@ -41,7 +41,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_ResolutionButtonsAndFullscreen()
+	public void ResolutionButtonsAndFullscreen()
 	{
 		string output = Play.Clean("frames 1", "send OnClick ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)", "frames 1",
 			"inspect ResolutionPanel/Scroll View/Grid/ButtonResolution(Clone)", "send OnClick UI Root/FullscreenCheck",
@@ -57,7 +57,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_ErrorMessageShowsStaysFadesAndGoesBack()
+	public void ErrorMessageShowsStaysFadesAndGoesBack()
 	{
 		string output = Play.Clean("input nowhere IPAdressField", "send OnClick ClientMenu/ButtonConnect", "frames 100", "inspect ErrorMessage", "frames 150", "inspect ErrorMessage");
 		string shown = output.Substring(0, output.IndexOf("children"));
@@ -70,7 +70,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M10_MusicKeptAcrossLevels()
+	public void MusicKeptAcrossLevels()
 	{
 		string output = Play.Clean("frames 1", "level Game", "frames 1", "inspect Music");
 		Assert.Contains("isPlaying=True", output);

@@ -58,7 +58,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void M2_ImguiHostingCountsPlayersStartsAndLeaves()
+	public void ImguiHostingCountsPlayersStartsAndLeaves()
 	{
 		string output = Play.Clean(Lobby, "show", "peer 1", "show", "peer 2", "button Back", "frames 2", "peer 1", "show",
 			"peer 2", "button Client", "frames 1", "button Connect", "frames 3", "peer 1", "button Start", "frames 2");
@@ -70,7 +70,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void M3_ImguiJoiningAndAWrongAddress()
+	public void ImguiJoiningAndAWrongAddress()
 	{
 		string output = Play.Clean(Lobby, "show", "peer 3", "button Multiplayer", "frames 1", "button Client", "frames 1", "type 10.0.0.99", "frames 1", "button Connect", "frames 3", "show");
 		Assert.Contains("[2] Connexion à 127.0.0.1 réussie !", output);
@@ -81,7 +81,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void M7_NguiHostingAndJoining()
+	public void NguiHostingAndJoining()
 	{
 		string output = Play.Clean("send OnClick Multiplayer/ButtonHost", "frames 1", "peer 2", "input nowhere IPAdressField", "send OnClick ClientMenu/ButtonConnect",
 			"show", "frames 300", "input 10.0.0.99 IPAdressField", "send OnClick ClientMenu/ButtonConnect", "frames 2", "show", "frames 300",
@@ -107,7 +107,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N1_PlayersSeeEachOtherMoveLightAnimateAndLeave()
+	public void PlayersSeeEachOtherMoveLightAnimateAndLeave()
 	{
 		string output = Play.Clean(Together, "peer 2", "axis 1 Vertical", "tap F", "frames 20", "inspect Player(Clone)", "peer 1", "inspect otherPlayer",
 			"inspect otherPlayer/lightPlayer", "inspect Player(Clone)", "peer 2", "axis 0 Vertical", Quit, "peer 1", "inspect otherPlayer");
@@ -121,7 +121,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N2_SharedWorldBuildingsPagesBatteriesCreatureAndEndSound()
+	public void SharedWorldBuildingsPagesBatteriesCreatureAndEndSound()
 	{
 		string[] buildings = { "Church", "Factory", "OldHouse", "Station", "Workshop" };
 		string look = string.Join("\n", buildings.Select(b => "inspect " + b + "(Clone)"));
@@ -144,7 +144,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N2_CreatureFallsAreCorrectedOnEveryPeer()
+	public void CreatureFallsAreCorrectedOnEveryPeer()
 	{
 		string output = Play.Clean(Together, "peer 2", "axis 1 Horizontal", "frames 60", "axis 0 Horizontal", "peer 1", "inspect Player(Clone)", Walk(1, 2, 0, 0), "inspect Player(Clone)", Walk(1, 0, 3, 2.7f), "inspect Player(Clone)", Pages(1, 0, 6), "show", "axis 112.5 Mouse X", "frames 1", "axis 0 Mouse X", "frames 4000", Quit);
 		Assert.Contains("[1] text nbPage: Pages : 6/8", output);
@@ -158,7 +158,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N3_DeathOnlineSpectatorThenDeathScreenWhenAlone()
+	public void DeathOnlineSpectatorThenDeathScreenWhenAlone()
 	{
 		string output = Play.Run(Together, "frames 2", "inspect Player(Clone)", Walk(1, 0, -18, 12), "frames 150", "show", "inspect DeadCamera(Clone)",
 			"inspect otherPlayer/Camera", "peer 2", "frames 2", "inspect otherPlayer", "inspect otherPlayer/Bip001/Bip001 Pelvis", "inspect Player(Clone)", Walk(2, 0, -18, 12), "frames 150");
@@ -173,7 +173,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N3_TouchingTheCreatureKillsOnlyThatPlayer()
+	public void TouchingTheCreatureKillsOnlyThatPlayer()
 	{
 		string output = Play.Clean(Together, "peer 2", "inspect Player(Clone)", Walk(2, 0, -18, 0), "frames 20", "peer 1", "inspect Player(Clone)");
 		Assert.Contains("[2] level Death", output);
